@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Owns the enemy's states and forwards Update and trigger events to whichever one is current.
+/// Owns the enemy's states and forwards Update, trigger and IK events to whichever one is current.
 /// </summary>
 public class EnemyStatePattern : MonoBehaviour {
 
@@ -69,6 +69,11 @@ public class EnemyStatePattern : MonoBehaviour {
 	public void OnTriggerStay(Collider other)
 	{
 		currentState.OnTriggerStay (other);
+	}
+
+	void OnAnimatorIK(int layerIndex)
+	{
+		currentState.OnAnimatorIK ();
 	}
 		
 	public void ShootE()

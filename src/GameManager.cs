@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour
         {
 
             // Each enemy object must carry an EnemyHealth.
-            item.GetComponent<EnemyHealth>().TakeDamage(200);
+            item.GetComponent<EnemyHealth>().TakeDamage(200, item.transform.position);
         }
     }
 
