@@ -21,7 +21,10 @@ public static class Program
         Load("MainMenu");
         string line;
         while (!Application.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            if (Console.IsInputRedirected) Console.WriteLine("> " + line);
             Run(line);
+        }
     }
 
     public static void Load(string scene)

@@ -55,7 +55,7 @@ public static class Scenes
         shop.levelSelectionPanel = levelPanel;
         shop.gunsObj = Obj("GunStand", null, active: false);
         shop.gunRigid = shop.gunsObj.AddComponent<Rigidbody>();
-        shop.prices = new[] { 0, 300, 500 };
+        shop.prices = new[] { 0, 200, 500 };
         shop.guns = new GameObject[3];
         shop.specs = new GameObject[3];
         shop.gunObjects = new GameObject[3];

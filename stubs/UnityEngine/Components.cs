@@ -110,7 +110,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60;
-        public float aspect = 16f / 9f;
+        const float aspect = 16f / 9f;
 
         /// <summary>A point at depth z through the viewport point x, y (0 to 1 across the view).</summary>
         public Vector3 ViewportToWorldPoint(Vector3 position)

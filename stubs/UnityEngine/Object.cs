@@ -55,7 +55,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public Transform transform;
-        public List<Component> components = new List<Component>();
+        internal List<Component> components = new List<Component>();
         bool active = true;
 
         public GameObject(string name)
