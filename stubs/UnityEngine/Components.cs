@@ -33,8 +33,8 @@ namespace UnityEngine
         internal override void Tick()
         {
             velocity = Vector3.zero;
-            if (!enabled || speed <= 0 || !hasPath || Way().magnitude == 0) return;
             Vector3 way = Way();
+            if (!enabled || speed <= 0 || !hasPath || way.magnitude == 0) return;
             velocity = way.normalized * speed;
             transform.rotation = Quaternion.LookRotation(way);
             transform.position += way.normalized * Math.Min(speed * Time.deltaTime, way.magnitude);
