@@ -81,8 +81,8 @@ public static class Scenes
 
         LevelSelection levels = levelPanel.AddComponent<LevelSelection>();
         levels.gunSelectinPanel = menu.gunSlectionPanel;
-        levels.levelButttons = new Button[12];
-        for (int i = 0; i < 12; i++)
+        levels.levelButttons = new Button[11];
+        for (int i = 0; i < 11; i++)
         {
             int level = i + 1;
             levels.levelButttons[i] = Btn("Level" + level + "Button", levelPanel, () => levels.ButtonClick(level));
@@ -186,14 +186,14 @@ public static class Scenes
         Obj("EnemyBody", enemy, 0, 1, 0).AddComponent<CapsuleCollider>().size = new Vector3(1, 2, 1);
         manager.enemyToSpawn = enemy;
 
-        // Twelve levels side by side: the player faces +z, enemies come from ahead.
-        manager.playerSpawnPositions = new Transform[12];
-        manager.levels = new GameObject[12];
-        manager.enemiesNumber = new int[12];
-        manager.wayPoints = new GameObject[12];
-        manager.enemywayPoints = new Transform[12];
+        // Eleven levels side by side: the player faces +z, enemies come from ahead.
+        manager.playerSpawnPositions = new Transform[11];
+        manager.levels = new GameObject[11];
+        manager.enemiesNumber = new int[11];
+        manager.wayPoints = new GameObject[11];
+        manager.enemywayPoints = new Transform[11];
         GameObject spawns = Obj("SpawnPositions", null), levels = Obj("Levels", null), wayPoints = Obj("WayPoints", null);
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < 11; i++)
         {
             float x = i * 100;
             manager.playerSpawnPositions[i] = Obj("Spawn" + (i + 1), spawns, x).transform;

@@ -186,7 +186,7 @@ public class GameManager : MonoBehaviour
             // UnlockedLevel 3 with level 3 cleared gives 4.
             if (levels < 11)
             {
-                if (LevelSelection.levelnum == levels)
+                if (LevelSelection.levelnum + 1 == levels)
                 {
                     levels++;
                     PlayerPrefs.SetInt("UnlockedLevel", levels);
@@ -225,13 +225,13 @@ public class GameManager : MonoBehaviour
     }
     public void GameOver() {
         AdsController.instance.ShowIntertestial();
-        if (LevelSelection.levelnum <= PlayerPrefs.GetInt("UnlockedLevel") && PlayerPrefs.GetInt("UnlockedLevel") < 11)
+        if (LevelSelection.levelnum + 1 == PlayerPrefs.GetInt("UnlockedLevel") && PlayerPrefs.GetInt("UnlockedLevel") < 11)
         {
             PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
         }
         
         completeLevelPanel.SetActive(true);
-        if (LevelSelection.levelnum >= 11)
+        if (LevelSelection.levelnum >= 10)
         {
             completeLevelPanel.transform.GetChild(2).gameObject.SetActive(false);
         }

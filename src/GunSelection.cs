@@ -62,6 +62,7 @@ public class GunSelection : MonoBehaviour {
                 buyButton.SetActive(false);
             }
 		}
+        buyButton.SetActive(PlayerPrefs.GetInt("Gun" + gunNumber) == 0);
         gunObjects[gunNumber - 1].SetActive(true);
 
         totalEarning.text = string.Empty + PlayerPrefs.GetInt("TotalEarning").ToString();

@@ -65,7 +65,7 @@ public class MachineGunController : MonoBehaviour {
         }
 
 		RaycastHit hit;
-		if (Physics.Raycast (ray, out hit, 100))
+		if (Physics.Raycast (ray, out hit, range))
 		{
 			// The parent lookup lets hits on child colliders damage the enemy.
 			IDamageableI damageable = hit.collider.GetComponentInParent<EnemyHealth > ();

@@ -54,6 +54,7 @@ public class PlayerHealth : MonoBehaviour, IDamageableI
 		}
 
         
+        StopAllCoroutines();
         StartCoroutine(DamageEffect());
     }
 
@@ -107,7 +108,7 @@ public class PlayerHealth : MonoBehaviour, IDamageableI
         damageImage.color = col;
 
         // Alpha drops 0.2 every 0.1 s and reaches zero after five steps.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 5; i++)
         {
             yield return new WaitForSeconds(.1f);
             col.a -= .2f;

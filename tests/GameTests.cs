@@ -185,7 +185,12 @@ public class GameTests
         Assert.Equal(1, LevelSelection.levelnum);
         Assert.True(Manager.levels[1].activeSelf);
 
-        Level(12);
+        Play("wait 2.1", "click OkButton");
+        PlayerPrefs.SetInt("UnlockedLevel", 3);
+        WinLevel();
+        Assert.Equal(3, PlayerPrefs.GetInt("UnlockedLevel"));
+
+        Level(11);
         WinLevel();
         Assert.True(Manager.completeLevelPanel.activeSelf);
         Assert.False(Manager.completeLevelPanel.transform.GetChild(2).gameObject.activeSelf);

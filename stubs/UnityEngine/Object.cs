@@ -258,6 +258,11 @@ namespace UnityEngine
         {
             PlayerLoop.pending.RemoveAll(p => p.routine == routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            PlayerLoop.pending.RemoveAll(p => p.owner == this && p.routine != null);
+        }
     }
 
     public class WaitForSeconds
