@@ -39,12 +39,12 @@ public class EnemyHealth:MonoBehaviour, IDamageableI {
 		currentHealth -= damageAmount;
 	}
 
-    public void TakeDamage(int damageAmount, Vector3 hitoint)
+    public void TakeDamage(int damageAmount, Vector3 hitPoint)
     {
         currentHealth -= damageAmount;
         // Any hit sends the enemy to chase, even from look or patrol.
         enemy.currentState = enemy.chaseState;
-        bloodParticles.transform.position = hitoint;
+        bloodParticles.transform.position = hitPoint;
 
         // The dead flag stops repeat hits from calling Die again and counting the kill twice.
         if (currentHealth <= 0 && !dead)

@@ -37,7 +37,7 @@ public class GunSelection : MonoBehaviour {
         }
         PlayerPrefs.SetInt("Gun1", 1);
 		Locks ();
-        SetSpecsAndGUn();
+        SetSpecsAndGun();
         gunsObj.SetActive(true);
 
     }
@@ -90,7 +90,7 @@ public class GunSelection : MonoBehaviour {
         DisableGuns();
         gunObjects[gunNumber - 1].SetActive(true);
         SetLock();
-        SetSpecsAndGUn();
+        SetSpecsAndGun();
         // Selecting an owned gun goes straight to level selection.
         NextButton();
 
@@ -105,7 +105,7 @@ public class GunSelection : MonoBehaviour {
         }
     }
 
-    void SetSpecsAndGUn()
+    void SetSpecsAndGun()
     {
         for (int i = 0; i < 3; i++)
         {

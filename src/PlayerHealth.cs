@@ -15,7 +15,7 @@ public class PlayerHealth : MonoBehaviour, IDamageableI
 
 
 	public bool dead;
-    #region IDMGI
+    #region IDamageableI
 
     public static PlayerHealth instance;    
     private int currentHealth;
