@@ -24,7 +24,7 @@ public class Crate : MonoBehaviour
             OnPicked();
             PlayerHealth.instance.IncrementHealth();
             // gunNumber counts from 1; gunNumber 2 selects guns[1].
-            GameManager.Instance.guns[(GunSelection.gunNumber - 1)].GetComponentInChildren<MachineGunController>().IncreamentClip();
+            GameManager.Instance.guns[GunSelection.gunNumber - 1].GetComponentInChildren<MachineGunController>().IncreamentClip();
             GameManager.Instance.UpdateBullets();
             // Deactivating prevents a second pickup from this crate.
             gameObject.SetActive(false);

@@ -72,10 +72,9 @@ public class EnemyHealth:MonoBehaviour, IDamageableI {
         // Called without a null check, so a subscriber must exist. GameManager adds one in
         // OnEnable.
         OnKilled();
-        EnemyStatePattern ia = GetComponent<EnemyStatePattern>();
-        if (ia)
+        if (enemy)
         {
-            ia.currentState.ToDead();
+            enemy.currentState.ToDead();
         }
         Invoke("Disable", 3);
 

@@ -11,8 +11,7 @@ public class EnemyNumbers : MonoBehaviour {
 	void Start () {
         // Starting from the current time makes the first spawn happen on the first Update.
         time = Time.time;
-        int i = LevelSelection.levelnum;
-        Debug.Log("Enemies LVL ID: " + i);
+        Debug.Log("Enemies LVL ID: " + LevelSelection.levelnum);
 
         number = 0;
 	
@@ -63,7 +62,7 @@ public class EnemyNumbers : MonoBehaviour {
         {
             if (y == i)
             {
-                GameObject Enemy = Instantiate(enemy[i], wayPoints[n].position, Quaternion.identity) as GameObject;
+                GameObject Enemy = Instantiate(enemy[i], wayPoints[n].position, Quaternion.identity);
                 Enemy.transform.parent = transform;
             }
 

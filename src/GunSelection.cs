@@ -65,7 +65,7 @@ public class GunSelection : MonoBehaviour {
         buyButton.SetActive(PlayerPrefs.GetInt("Gun" + gunNumber) == 0);
         gunObjects[gunNumber - 1].SetActive(true);
 
-        totalEarning.text = string.Empty + PlayerPrefs.GetInt("TotalEarning").ToString();
+        totalEarning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
 		
 	}
 
@@ -81,7 +81,7 @@ public class GunSelection : MonoBehaviour {
             gunButtons[gunNumber - 1].transform.GetChild(0).gameObject.SetActive(true);
             buyButton.SetActive(true);
         }
-        totalEarning.text = string.Empty + PlayerPrefs.GetInt("TotalEarning").ToString();
+        totalEarning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
     }
 
     public void GunButtonClick(int GunNumber)

@@ -35,7 +35,7 @@ public class PlayerHealth : MonoBehaviour, IDamageableI
     {
         // Colour moves from red at zero to green at full; 50 of 100 gives the midpoint.
         // startingHealth must be nonzero.
-        healthImage.color = Color.Lerp(zeroColor, maxColor, (float)currentHealth / (float)startingHealth);      
+        healthImage.color = Color.Lerp(zeroColor, maxColor, (float)currentHealth / startingHealth);      
         UpdateHealth();
     }
 
