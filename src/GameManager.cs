@@ -179,17 +179,17 @@ public class GameManager : MonoBehaviour
         // Die has already lowered enemieCount, so this runs on the last kill.
         if (enemieCount <= 0 && !gameOver)
         {
-            int levels = GetLevels();
+            int unlockedLevels = GetLevels();
 
 
             // Unlocks the next level only when the highest unlocked one is cleared. For example,
             // UnlockedLevel 3 with level 3 cleared gives 4.
-            if (levels < 11)
+            if (unlockedLevels < 11)
             {
-                if (LevelSelection.levelnum + 1 == levels)
+                if (LevelSelection.levelnum + 1 == unlockedLevels)
                 {
-                    levels++;
-                    PlayerPrefs.SetInt("UnlockedLevel", levels);
+                    unlockedLevels++;
+                    PlayerPrefs.SetInt("UnlockedLevel", unlockedLevels);
                 }
             }
 
